@@ -25,6 +25,16 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
         public void SetParent(Transform parent)
         {
             var world = position;
