@@ -33,70 +33,70 @@ public static class Scenes
             var node = ui("Node_" + n, section, typeof(Image), typeof(Animation));
             node.transform.localPosition = new Vector3(n % 2 == 0 ? 1f : -1f, 2f * n);
             var controller = node.AddComponent<LevelNodeController>();
-            set(controller, "numberUi", ui("Number", node, typeof(Text)).GetComponent<Text>());
-            set(controller, "fullStars", images("Star", node));
-            set(controller, "emptyStars", images("EmptyStar", node));
-            set(controller, "nodeImages", new Sprite[] { sprite("played"), sprite("current"), sprite("locked") });
-            set(controller, "textColors", new Color[] { Color.white, new Color(1f, 0.8f, 0f), new Color(0.5f, 0.5f, 0.5f) });
+            Set(controller, "numberUi", ui("Number", node, typeof(Text)).GetComponent<Text>());
+            Set(controller, "fullStars", images("Star", node));
+            Set(controller, "emptyStars", images("EmptyStar", node));
+            Set(controller, "nodeImages", new Sprite[] { sprite("played"), sprite("current"), sprite("locked") });
+            Set(controller, "textColors", new Color[] { Color.white, new Color(1f, 0.8f, 0f), new Color(0.5f, 0.5f, 0.5f) });
         }
         new GameObject("Marker", typeof(HoverOnCurrentNode));
         new GameObject("Daily", typeof(DailyBoard));
         var sound = new GameObject("Sound");
-        set(sound.AddComponent<AudioToggleController>(), "offOverlay", ui("Off", sound));
+        Set(sound.AddComponent<AudioToggleController>(), "offOverlay", ui("Off", sound));
         new GameObject("LivesPopup", typeof(LivesPopupController), typeof(Animation));
     }
 
     public static void BuildLevel()
     {
         var board = new GameObject("Board", typeof(AudioSource)).AddComponent<Board>();
-        set(board, "wordUi", text("Word", null));
-        set(board, "wordPanel", ui("WordPanel", null).transform);
-        set(board, "movesUiText", text("Moves", null, typeof(Animation)));
-        set(board, "scoreUiText", text("Score", null, typeof(Animation)));
+        Set(board, "wordUi", text("Word", null));
+        Set(board, "wordPanel", ui("WordPanel", null).transform);
+        Set(board, "movesUiText", text("Moves", null, typeof(Animation)));
+        Set(board, "scoreUiText", text("Score", null, typeof(Animation)));
         var progress = ui("Progress", null, typeof(Slider));
         ((RectTransform)progress.transform).sizeDelta = new Vector2(300f, 20f);
-        set(board, "progressBar", progress.GetComponent<Slider>());
-        set(board, "stars", images("Star", progress));
+        Set(board, "progressBar", progress.GetComponent<Slider>());
+        Set(board, "stars", images("Star", progress));
 
         var combo = ui("Combo", null, typeof(Animation)).AddComponent<ComboController>();
-        set(combo, "text", text("ComboText", combo.gameObject));
-        set(combo, "slider", ui("ComboSlider", combo.gameObject, typeof(Slider)).GetComponent<Slider>());
-        set(board, "comboUi", combo);
+        Set(combo, "text", text("ComboText", combo.gameObject));
+        Set(combo, "slider", ui("ComboSlider", combo.gameObject, typeof(Slider)).GetComponent<Slider>());
+        Set(board, "comboUi", combo);
 
-        set(board, "scoreManager", new GameObject("ScoreManager").AddComponent<ScoreManager>());
+        Set(board, "scoreManager", new GameObject("ScoreManager").AddComponent<ScoreManager>());
         var message = ui("Message", null, typeof(Animation)).AddComponent<MessageController>();
-        set(message, "title", text("Title", message.gameObject));
-        set(message, "text", text("Text", message.gameObject));
-        set(board, "messageUi", message);
-        set(board, "moreMovesController", ui("MoreMoves", null, typeof(Animation)).AddComponent<MoreMovesController>());
+        Set(message, "title", text("Title", message.gameObject));
+        Set(message, "text", text("Text", message.gameObject));
+        Set(board, "messageUi", message);
+        Set(board, "moreMovesController", ui("MoreMoves", null, typeof(Animation)).AddComponent<MoreMovesController>());
         foreach (var clip in new string[] { "select", "unselect", "correct", "lose" })
         {
-            set(board, clip, new AudioClip { name = clip });
+            Set(board, clip, new AudioClip { name = clip });
         }
 
         var tile = new GameObject("LetterTile", typeof(Collider2D));
         var letterTile = tile.AddComponent<LetterTile>();
-        set(letterTile, "letters", Enumerable.Range('a', 26).Select(c => sprite(((char)c).ToString())).ToArray());
-        set(letterTile, "backgroundSprite", child("Background", tile, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
-        set(letterTile, "letterSprite", child("Letter", tile, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
-        set(letterTile, "fireParticles", child("Fire", tile, typeof(ParticleSystem)).GetComponent<ParticleSystem>());
-        set(letterTile, "explosionParticles", child("Explosion", tile, typeof(ParticleSystem)).GetComponent<ParticleSystem>());
+        Set(letterTile, "letters", Enumerable.Range('a', 26).Select(c => sprite(((char)c).ToString())).ToArray());
+        Set(letterTile, "backgroundSprite", child("Background", tile, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
+        Set(letterTile, "letterSprite", child("Letter", tile, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
+        Set(letterTile, "fireParticles", child("Fire", tile, typeof(ParticleSystem)).GetComponent<ParticleSystem>());
+        Set(letterTile, "explosionParticles", child("Explosion", tile, typeof(ParticleSystem)).GetComponent<ParticleSystem>());
         child("Look", tile, typeof(Animation));
-        set(letterTile, "normalColor", Color.white);
-        set(letterTile, "selectedColor", new Color(1f, 0.9f, 0.4f));
-        set(letterTile, "acceptedColor", new Color(0.4f, 1f, 0.4f));
-        set(letterTile, "rejectedColor", new Color(1f, 0.4f, 0.4f));
-        set(board, "tilePrefab", Engine.MakePrefab(tile).transform);
+        Set(letterTile, "normalColor", Color.white);
+        Set(letterTile, "selectedColor", new Color(1f, 0.9f, 0.4f));
+        Set(letterTile, "acceptedColor", new Color(0.4f, 1f, 0.4f));
+        Set(letterTile, "rejectedColor", new Color(1f, 0.4f, 0.4f));
+        Set(board, "tilePrefab", Engine.MakePrefab(tile).transform);
 
-        set(board, "blockerPrefab", Engine.MakePrefab(new GameObject("Blocker", typeof(Tile))).transform);
+        Set(board, "blockerPrefab", Engine.MakePrefab(new GameObject("Blocker", typeof(Tile))).transform);
         var spacer = new GameObject("Spacer");
         spacer.AddComponent<HoleTile>().Immovable = true;
-        set(board, "spacerPrefab", Engine.MakePrefab(spacer).transform);
-        set(board, "basePrefab", Engine.MakePrefab(new GameObject("Base", typeof(SpriteRenderer))).transform);
+        Set(board, "spacerPrefab", Engine.MakePrefab(spacer).transform);
+        Set(board, "basePrefab", Engine.MakePrefab(new GameObject("Base", typeof(SpriteRenderer))).transform);
     }
 
     // What the scene file would hold for a serialized field.
-    private static void set(object target, string field, object value)
+    public static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
