@@ -40,6 +40,13 @@ public class HoverOnCurrentNode : MonoBehaviour
         {
             startNode = targetNode;
         }
+
+        // With every level played there is no next node, so the marker goes to the last one.
+        if (targetNode == null)
+        {
+            targetNode = startNode;
+            this.transform.SetParent(startNode.transform.parent);
+        }
     }
 
     // Update is called once per frame

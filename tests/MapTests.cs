@@ -33,6 +33,17 @@ public class MapTests : GameTest
     }
 
     [Fact]
+    public void WithEveryLevelPlayedTheMarkerStandsOnTheLast()
+    {
+        Settings.LevelData = new LevelData(string.Concat(Enumerable.Range(1, Scenes.LevelCount).Select(n => n + ",40000,3\n")));
+
+        Boot();
+
+        var marker = Object.FindObjectOfType<HoverOnCurrentNode>().transform.localPosition;
+        Assert.Equal(Node(Scenes.LevelCount).transform.localPosition.y, marker.y, 3);
+    }
+
+    [Fact]
     public void PressingTheCurrentNodeSpendsALifeAndStartsItsLevel()
     {
         Settings.LevelData = new LevelData("1,30000,2\n2,16000,1\n");
