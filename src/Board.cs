@@ -123,9 +123,8 @@ public class Board : MonoBehaviour
                     tiles[x, y] = spawnSpacer(x, y);
                 } else
                 {
-                    // The board list is indexed x*BoardWidth+y although y ranges over BoardHeight;
-                    // any change to this indexing must keep every index below width*height.
-                    tiles[x, y] = spawnNewTile(x, y, board[x*BoardWidth+y], 6);
+                    // The board list is row after row, x + y*BoardWidth, as the generator lays it.
+                    tiles[x, y] = spawnNewTile(x, y, board[x + y*BoardWidth], 6);
                 }
             }
         }
@@ -599,10 +598,13 @@ public class Board : MonoBehaviour
         ShowOptions options = new ShowOptions();
         options.resultCallback = onAdComplete;
 
-        // If no ad is ready, onAdComplete never runs and the scene does not change here.
+        // Without an ad ready, the map is loaded at once.
         if (Advertisement.IsReady(zone))
         {
             Advertisement.Show(zone, options);
+        } else
+        {
+            onAdComplete(ShowResult.Failed);
         }
     }
 
@@ -674,7 +676,7 @@ public class BoardGenerator
 
     public bool IsWord(string word)
     {
-        var index = dictionary.BinarySearch(word);
+        var index = dictionary.BinarySearch(word, StringComparer.Ordinal);
 
         return index >= 0;
     }
@@ -784,7 +786,7 @@ public class BoardGenerator
             pickAndAddRandomWord(ref board, bigWords, -1);
         }
 
-        board.Sort(randomSort);
+        randomSort(board);
         handleQ(ref board); // Deal with q's
     }
 
@@ -855,7 +857,7 @@ public class BoardGenerator
             board.Add(ChooseRandomConsonant());
         }
 
-        board.Sort(randomSort);
+        randomSort(board);
 
         handleQ(ref board); //Deal with q's
     }
@@ -961,10 +963,16 @@ public class BoardGenerator
         }
     }
 
-    private int randomSort(char a, char b)
+    private void randomSort(List<char> board)
     {
-        // Returns a random order for the shuffle sorts.
-        return UnityEngine.Random.Range(-5, 6);
+        // Shuffles the board so that every order is equally likely.
+        for (int i = board.Count - 1; i > 0; --i)
+        {
+            int j = UnityEngine.Random.Range(0, i + 1);
+            char letter = board[i];
+            board[i] = board[j];
+            board[j] = letter;
+        }
     }
 
     public char ChooseRandomVowel()

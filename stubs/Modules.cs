@@ -94,12 +94,14 @@ namespace UnityEngine.Advertisements
         public Action<ShowResult> resultCallback;
     }
 
-    /// <summary>Shows no ad: one is always ready, and showing it finishes at once.</summary>
+    /// <summary>Shows no ad: one is ready unless a test says not, and showing it finishes at once.</summary>
     public static class Advertisement
     {
+        public static bool Ready = true;
+
         public static bool IsReady(string placementId)
         {
-            return true;
+            return Ready;
         }
 
         public static void Show(string placementId, ShowOptions showOptions)

@@ -22,6 +22,7 @@ public abstract class GameTest
         typeof(LevelData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UnityEngine.Analytics.Analytics.Events.Clear();
         AndroidJavaObject.Calls.Clear();
+        UnityEngine.Advertisements.Advertisement.Ready = true;
         UnityEngine.Random.InitState(7);
     }
 

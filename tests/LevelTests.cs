@@ -21,6 +21,19 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void ABoardTallerThanItIsWideTakesEachGeneratedLetterOnce()
+    {
+        Boot();
+        Node(1).OnPressed();
+        Variables.BoardHeight = 6;
+        Variables.Spacers = new bool[6, 5];
+        Program.Run(Program.CommandTime);
+
+        // Read column by column, cells (x, 5) and (x + 1, 0) would take the same letter.
+        Assert.False(Enumerable.Range(0, 4).All(x => TileAt(x, 5).Letter == TileAt(x + 1, 0).Letter));
+    }
+
+    [Fact]
     public void NonWordsAndTwoLetterPathsAreRejectedAndUseNoMove()
     {
         StartLevel(30);
@@ -74,6 +87,8 @@ public class LevelTests : GameTest
     {
         StartLevel(1);
         Spell("cat");
+        // Without an ad ready, the map comes back all the same.
+        UnityEngine.Advertisements.Advertisement.Ready = false;
 
         Assert.Null(Program.Command("no"));
 

@@ -39,6 +39,20 @@ public class RuleTests : GameTest
         Assert.All(board, letter => Assert.InRange(letter, 'a', 'z'));
         Assert.True(generator.IsWord("apple"));
         Assert.False(generator.IsWord("xqz"));
+
+        // The letters are shuffled evenly: the first letter of the words lands on every cell.
+        generator.dictionary = Enumerable.Repeat("abcdefghijklmnoprstuvwxyz", 10000).ToList();
+        var cellsOfA = new int[25];
+        for (int i = 0; i < 500; i++)
+        {
+            generator.Generate(out board);
+            cellsOfA[board.IndexOf('a')]++;
+        }
+        Assert.All(cellsOfA, count => Assert.InRange(count, 5, 40));
+
+        // The word list is in ordinal order, where "bär" comes after "bor".
+        generator.dictionary = new List<string> { "bar", "bor", "bär" };
+        Assert.True(generator.IsWord("bär"));
     }
 
     [Fact]
