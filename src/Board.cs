@@ -468,9 +468,9 @@ public class Board : MonoBehaviour
             {
                 useMoves(1);
 
-                // Running out of moves pauses play and offers extra moves; a win is only checked
-                // when moves remain.
-                if(movesLeft == 0)
+                // Running out of moves without reaching the goal pauses play and offers extra
+                // moves; reaching the goal finishes the level.
+                if(movesLeft == 0 && !scoreManager.HasWon())
                 {
                     string eventName = "FailedLevel";
 
@@ -865,14 +865,14 @@ public class BoardGenerator
     private bool hasNeighbourChar(List<char> board, int index, char neighbour)
     {
         //Left side
-        if (index % width > 0 && board[index - 1] == neighbour)
+        if (index % width > 0)
         {
             if (board[index - 1] == neighbour)
             {
                 return true;
             }
 
-            if (index > width && board[index - width - 1] == neighbour)
+            if (index >= width && board[index - width - 1] == neighbour)
             {
                 return true;
             }
@@ -881,14 +881,15 @@ public class BoardGenerator
             {
                 return true;
             }
-        } else if (index % width < width - 1) //Right side
+        }
+        if (index % width < width - 1) //Right side
         {
             if (board[index + 1] == neighbour)
             {
                 return true;
             }
 
-            if (index > width && board[index - width + 1] == neighbour)
+            if (index >= width && board[index - width + 1] == neighbour)
             {
                 return true;
             }
@@ -900,7 +901,7 @@ public class BoardGenerator
         }
 
         //Top
-        if (index > width && board[index - width] == neighbour)
+        if (index >= width && board[index - width] == neighbour)
         {
             return true;
         }
