@@ -14,7 +14,7 @@ public class AudioToggleController : MonoBehaviour {
 		float volume = Settings.Volume;
 		// Any volume above half counts as on and is switched off; anything else is switched fully
 		// on.
-		Settings.Volume = volume > (float)0.5 ? 0f : 1f;
+		Settings.Volume = volume > 0.5f ? 0f : 1f;
 
 		offOverlay.SetActive(Settings.Volume <= 0f);
 	}

@@ -144,7 +144,7 @@ public class Board : MonoBehaviour
             Vector2 pos = stars[i].rectTransform.anchoredPosition;
             // Star markers are placed as a fraction of the third star score, e.g. 1000/4000 puts
             // the first star a quarter along the bar.
-            var fraction = (float)gameVariables.StarScores[i] / (float)gameVariables.StarScores[2];
+            var fraction = (float)gameVariables.StarScores[i] / gameVariables.StarScores[2];
             pos.x = fraction * progressBar.GetComponent<RectTransform>().sizeDelta.x;
             stars[i].rectTransform.anchoredPosition = pos;
         }
@@ -152,12 +152,10 @@ public class Board : MonoBehaviour
 
     private Tile spawnTile(int x, int y, Transform prefab)
     {
-        Transform pos = (Transform)Instantiate(prefab, new Vector3(x - BoardWidth * 0.5f, y - BoardHeight * 0.5f, 0f), Quaternion.identity);
+        Transform pos = Instantiate(prefab, new Vector3(x - BoardWidth * 0.5f, y - BoardHeight * 0.5f, 0f), Quaternion.identity);
         pos.parent = transform;
 
-        var tile = pos.GetComponent<Tile>();
-
-        return tile;
+        return pos.GetComponent<Tile>();
     }
 
     /// <summary>
@@ -523,7 +521,7 @@ public class Board : MonoBehaviour
     {
         scoreManager.AddScore(amount);
         var score = scoreManager.Score;
-        progressBar.value = (float)score / (float)gameVariables.StarScores[2];
+        progressBar.value = (float)score / gameVariables.StarScores[2];
 
         scoreUiText.GetComponent<Animation>().Play("throb");
         scoreUiText.text = score.ToString();

@@ -52,8 +52,7 @@ public class GenericPopup : MonoBehaviour
         Type buttonType = Type.OneButton;
         if (data.ContainsKey("buttons"))
         {
-            var innerItem = System.Enum.Parse(typeof(Type), data["buttons"]);
-            buttonType = (Type)innerItem;
+            buttonType = (Type)System.Enum.Parse(typeof(Type), data["buttons"]);
         }
 
         switch (buttonType)
