@@ -152,10 +152,10 @@ public class Board : MonoBehaviour
 
     private Tile spawnTile(int x, int y, Transform prefab)
     {
-        Transform pos = Instantiate(prefab, new Vector3(x - BoardWidth * 0.5f, y - BoardHeight * 0.5f, 0f), Quaternion.identity);
-        pos.parent = transform;
+        Transform tileTransform = Instantiate(prefab, new Vector3(x - BoardWidth * 0.5f, y - BoardHeight * 0.5f, 0f), Quaternion.identity);
+        tileTransform.parent = transform;
 
-        return pos.GetComponent<Tile>();
+        return tileTransform.GetComponent<Tile>();
     }
 
     /// <summary>
@@ -208,15 +208,15 @@ public class Board : MonoBehaviour
         return item;
     }
 
-    public void AddLetter(LetterTile letter)
+    public void AddLetter(LetterTile tile)
     {
         if (gameFinished)
         {
             return;
         }
 
-        currentSelection.Add(letter);
-        current += letter.Letter;
+        currentSelection.Add(tile);
+        current += tile.Letter;
         wordUi.text = current.ToUpper();
     }
 
@@ -799,42 +799,42 @@ public class BoardGenerator
 
     void handleQ (ref List<char> board)
     {
-        // Board is row-major here: index = row + col * width, with col as the vertical coordinate.
-        for (int col = 0; col < height; ++col)
+        // The board is laid out row after row: index = x + y * width.
+        for (int y = 0; y < height; ++y)
         {
-            for (int row = 0; row < width; ++row)
+            for (int x = 0; x < width; ++x)
             {
-                if (board[row + col * width] == 'q' && !hasNeighbourChar(board, row + col * width, 'u'))
+                if (board[x + y * width] == 'q' && !hasNeighbourChar(board, x + y * width, 'u'))
                 {
                     // Picks a neighbouring cell, clamped at the edges, to hold a 'u'.
-                    int col1 = row;
-                    if (row == 0)
+                    int neighbourX = x;
+                    if (x == 0)
                     {
-                        col1++;
+                        neighbourX++;
                     }
-                    else if (row == width - 1)
+                    else if (x == width - 1)
                     {
-                        col1--;
+                        neighbourX--;
                     }
                     else
                     {
-                        col1 += UnityEngine.Random.Range(-1, 2);
+                        neighbourX += UnityEngine.Random.Range(-1, 2);
                     }
 
-                    int row1 = col;
-                    if (col == 0)
+                    int neighbourY = y;
+                    if (y == 0)
                     {
-                        row1++;
+                        neighbourY++;
                     }
-                    else if (col == height - 1)
+                    else if (y == height - 1)
                     {
-                        row1--;
+                        neighbourY--;
                     }
                     else
                     {
-                        row1 += UnityEngine.Random.Range(-1, 2);
+                        neighbourY += UnityEngine.Random.Range(-1, 2);
                     }
-                    board[col1 + row1 * width] = 'u';
+                    board[neighbourX + neighbourY * width] = 'u';
                 }
             }
         }
@@ -927,16 +927,16 @@ public class BoardGenerator
         var file = Resources.Load(language + "_freq", typeof(TextAsset)) as TextAsset;
 
         // Each line of the frequency file is a letter, a space and an integer weight.
-        string[] letters = file.text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] lines = file.text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
-        foreach (var letter in letters)
+        foreach (var line in lines)
         {
-            if (letter == null)
+            if (line == null)
             {
                 continue;
             }
 
-            string[] pair = letter.Split(' ');
+            string[] pair = line.Split(' ');
             char key = pair[0][0];
 
             characterWeightPairs[key] = int.Parse(pair[1]);

@@ -57,12 +57,12 @@ public class LevelData
 
     public override string ToString()
     {
-        var result_data = string.Empty;
+        var result = string.Empty;
         foreach (var entry in levels)
         {
-            result_data += "" + entry.Key + "," + entry.Value.ToString() + "\n";
+            result += "" + entry.Key + "," + entry.Value.ToString() + "\n";
         }
-        return result_data;
+        return result;
     }
 
     public bool HasPlayed(int levelNumber)
