@@ -268,9 +268,8 @@ public class Board : MonoBehaviour
                     current = current.Remove(current.Length - 1);
                     player.PlayOneShot(unselect);
 
-                    // Fire is shown only while the selection has five or more tiles, matching
-                    // comboSize.
-                    if (currentSelection.Count < 5)
+                    // Fire is shown only while the selection is long enough for a combo.
+                    if (currentSelection.Count < comboSize)
                     {
                         currentSelection.ForEach(item => item.StopFire());
                     }
@@ -292,10 +291,10 @@ public class Board : MonoBehaviour
                     CurrentTile = overTile;
                     AddLetter(overTile);
 
-                    if(currentSelection.Count == 5)
+                    if(currentSelection.Count == comboSize)
                     {
                         currentSelection.ForEach(item => item.AddFire());
-                    } else if (currentSelection.Count > 5)
+                    } else if (currentSelection.Count > comboSize)
                     {
                         overTile.AddFire();
                     }
